@@ -59,5 +59,32 @@ namespace XPTabControl.Tests
             Assert.NotNull(image);
             Assert.Equal(new Size(16, 16), image.Size);
         }
+    
+        [Fact]
+        public void ThemedBodyStretchesOverThePage()
+        {
+            // The stand-in uxtheme draws the body from white at its top to light steel blue at
+            // its bottom, at a height of 21 pixels.
+            using (TabControlXP tc = new TabControlXP())
+            {
+                tc.Size = new Size(200, 200);
+                TabPageXP page = new TabPageXP("Page");
+                tc.TabPages.Add(page);
+                Size size = page.ClientSize;
+                Assert.NotEqual(0, size.Height % 21);
+                using (Bitmap bmp = new Bitmap(size.Width, size.Height))
+                {
+                    page.DrawToBitmap(bmp, new Rectangle(Point.Empty, size));
+                    AssertNear(Color.White, bmp.GetPixel(size.Width / 2, 0));
+                    AssertNear(Color.LightSteelBlue, bmp.GetPixel(size.Width / 2, size.Height - 1));
+                }
+            }
+        }
+
+        private static void AssertNear(Color expected, Color actual)
+        {
+            Assert.True(Math.Abs(expected.R - actual.R) < 4 && Math.Abs(expected.G - actual.G) < 4
+                && Math.Abs(expected.B - actual.B) < 4, "expected " + expected + ", got " + actual);
+        }
     }
 }
