@@ -59,7 +59,7 @@ namespace XPTabControl.Tests
             Assert.NotNull(image);
             Assert.Equal(new Size(16, 16), image.Size);
         }
-    
+
         [Fact]
         public void ThemedBodyStretchesOverThePage()
         {
