@@ -15,22 +15,22 @@ namespace XPTabControl
         private static extern bool IsAppThemed();
 
         [DllImport("uxtheme.dll", CharSet = CharSet.Unicode)]
-        private static extern int OpenThemeData(IntPtr hwnd, string pszClassList);
+        private static extern IntPtr OpenThemeData(IntPtr hwnd, string pszClassList);
 
         [DllImport("uxtheme.dll")]
-        private static extern int GetThemePartSize(int hTheme, IntPtr hdc, int iPartId, 
+        private static extern int GetThemePartSize(IntPtr hTheme, IntPtr hdc, int iPartId, 
             int iStateId, ref Rectangle prc, THEMESIZE eSize, ref Size psz);
 
         [DllImport("uxtheme.dll")]
-        private static extern long GetThemeColor(int hTheme, 
+        private static extern long GetThemeColor(IntPtr hTheme, 
             int iPartId, int iStateId, int iPropId, ref int pColor);
 
         [DllImport("uxtheme.dll", EntryPoint = "DrawThemeBackground")]
-        private static extern int DrawThemeBackground(int hTheme, IntPtr hdc, 
+        private static extern int DrawThemeBackground(IntPtr hTheme, IntPtr hdc, 
             int iPartId, int iStateId, ref Rectangle pRect, IntPtr pClipRect);
 
         [DllImport("uxtheme.dll", EntryPoint = "CloseThemeData")]
-        private static extern int CloseThemeData(int htheme);
+        private static extern int CloseThemeData(IntPtr htheme);
 
         /// <summary>
         /// The field order must match the native struct, because cbSize is set from its marshalled
@@ -165,7 +165,7 @@ namespace XPTabControl
         private void TabBrush(int h)
         {
             //get the theme handle
-            int iHandle = OpenThemeData(Handle,"TAB");
+            IntPtr iHandle = OpenThemeData(Handle,"TAB");
 
             //create an image
             Size s = new Size();

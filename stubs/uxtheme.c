@@ -9,7 +9,6 @@
 #define S_OK 0
 #define E_INVALIDARG ((int)0x80070057)
 #define E_HANDLE ((int)0x80070006)
-#define TAB_THEME 1
 #define TABP_BODY 10
 #define TAB_BODY_WIDTH 10
 #define TAB_BODY_HEIGHT 21
@@ -19,6 +18,11 @@
 typedef struct { int left, top, right, bottom; } RECT;
 typedef struct { int cx, cy; } SIZE;
 typedef struct { int X, Y; } GpPoint;
+
+/* The handle of the "TAB" class is a pointer, as the engine's handles are, so on a 64-bit
+ * process it does not fit in 32 bits. */
+static const char tab_theme;
+#define TAB_THEME ((void *)&tab_theme)
 
 /* libgdiplus */
 int GdipCreateFromHDC(void *hdc, void **graphics);
@@ -34,7 +38,7 @@ int IsAppThemed(void)
 }
 
 /* pszClassList is UTF-16; class names are matched without regard to case. */
-int OpenThemeData(void *hwnd, const uint16_t *pszClassList)
+void *OpenThemeData(void *hwnd, const uint16_t *pszClassList)
 {
     const char *tab = "TAB";
     int i;
@@ -52,7 +56,7 @@ int OpenThemeData(void *hwnd, const uint16_t *pszClassList)
     return pszClassList[i] == 0 ? TAB_THEME : 0;
 }
 
-int GetThemePartSize(int hTheme, void *hdc, int iPartId, int iStateId, RECT *prc, int eSize,
+int GetThemePartSize(void *hTheme, void *hdc, int iPartId, int iStateId, RECT *prc, int eSize,
     SIZE *psz)
 {
     (void)hdc; (void)iStateId; (void)prc; (void)eSize;
@@ -65,7 +69,7 @@ int GetThemePartSize(int hTheme, void *hdc, int iPartId, int iStateId, RECT *prc
     return S_OK;
 }
 
-int DrawThemeBackground(int hTheme, void *hdc, int iPartId, int iStateId, const RECT *pRect,
+int DrawThemeBackground(void *hTheme, void *hdc, int iPartId, int iStateId, const RECT *pRect,
     const RECT *pClipRect)
 {
     void *graphics = 0;
@@ -94,7 +98,7 @@ int DrawThemeBackground(int hTheme, void *hdc, int iPartId, int iStateId, const 
     return status == 0 ? S_OK : E_INVALIDARG;
 }
 
-int CloseThemeData(int hTheme)
+int CloseThemeData(void *hTheme)
 {
     return hTheme == TAB_THEME ? S_OK : E_HANDLE;
 }

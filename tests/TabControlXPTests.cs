@@ -65,6 +65,7 @@ namespace XPTabControl.Tests
         {
             // The stand-in uxtheme draws the body from white at its top to light steel blue at
             // its bottom, at a height of 21 pixels.
+            // Its theme handle is a pointer that does not fit in 32 bits.
             using (TabControlXP tc = new TabControlXP())
             {
                 tc.Size = new Size(200, 200);
