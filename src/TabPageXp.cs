@@ -165,12 +165,12 @@ namespace XPTabControl
         private void TabBrush(int h)
         {
             //get the theme handle
-            IntPtr iHandle = OpenThemeData(Handle,"TAB");
+            IntPtr hTheme = OpenThemeData(Handle,"TAB");
 
             //create an image
             Size s = new Size();
             Rectangle dr = DisplayRectangle;
-            GetThemePartSize(iHandle, IntPtr.Zero, TABP_BODY, 0, ref dr, 
+            GetThemePartSize(hTheme, IntPtr.Zero, TABP_BODY, 0, ref dr, 
                 THEMESIZE.TS_TRUE, ref s);
             
             // This stretches the body vertically, e.g. part height 20 with clip height 300 gives a
@@ -189,11 +189,11 @@ namespace XPTabControl
             Rectangle r = new Rectangle(0, 0, s.Width, s.Height);
             // The rectangle is in bitmap coordinates, so it starts at 0,0. State 0 selects the
             // default state.
-            DrawThemeBackground(iHandle, hdc, TABP_BODY, 0, ref r, IntPtr.Zero);
+            DrawThemeBackground(hTheme, hdc, TABP_BODY, 0, ref r, IntPtr.Zero);
             g.ReleaseHdc(hdc);
 
             //close the theme
-            CloseThemeData(iHandle);
+            CloseThemeData(hTheme);
 
             //make the brush
             if (bBrush != null)
